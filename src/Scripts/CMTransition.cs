@@ -177,6 +177,7 @@ public class CMTransition : MonoBehaviour
                     }
                     break;
                 case Transition.Fade:
+                    Graphics.DrawTexture(new Rect(0, 0, Screen.width, Screen.height), fillTexture, new Rect(0, 0, 1, 1), 0, 0, 0, 0, new Color(0.5f, 0.5f, 0.5f, sizeRect.x));
                     break;
                 case Transition.SwipeLeft:
                     if (tiled)
