@@ -151,7 +151,6 @@ public class CMTransition : MonoBehaviour
         {
             int XCount = 0;
             int YCount = 0;
-            int count = 0;
 
             switch (transitionStyle)
             {
@@ -163,7 +162,6 @@ public class CMTransition : MonoBehaviour
                             for (YCount = 0; YCount <= Screen.height / startSizeRect.height + startSizeRect.height / 2; YCount++)
                             {
                                 GUI.DrawTexture(new Rect(XCount * startSizeRect.width - sizeRect.width, YCount * startSizeRect.height - sizeRect.height, sizeRect.width * (oversizeTexture.x / 100), sizeRect.height * (oversizeTexture.y / 100)), customTexture);
-                                count++;
                             }
                         }
                     }
